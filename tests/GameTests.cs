@@ -22,7 +22,6 @@ namespace Battle_Field.Tests
         class Game
         {
             public string[] Answers;
-            public int Moves;
             public HashSet<int> Strengths = new HashSet<int>();
             public bool EdgeCut;
         }
@@ -94,7 +93,7 @@ namespace Battle_Field.Tests
             Console.SetIn(reader);
             Assembly.Load("Battle_Field").EntryPoint.Invoke(null, new object[] { new string[0] });
 
-            var game = new Game { Answers = output.ToString().Split("Please enter coordinates: "), Moves = moves.Count };
+            var game = new Game { Answers = output.ToString().Split("Please enter coordinates: ") };
             Assert.Equal(moves.Count + 1, game.Answers.Length);
             char[][] board = LastBoard(game.Answers[0]);
             int count = 0;
@@ -155,7 +154,7 @@ namespace Battle_Field.Tests
         public void EachMineMoveGetsNewBoardUntilGameOver()
         {
             Game game = Play(10, AnyMine);
-            Assert.EndsWith($"Game over. Detonated mines: {game.Moves}\n", game.Answers[^1]);
+            Assert.EndsWith($"Game over. Detonated mines: {game.Answers.Length - 1}\n", game.Answers[^1]);
         }
 
         [Fact]
