@@ -39,11 +39,11 @@ namespace Battle_Field.Tests
             return cell >= '1' && cell <= '5';
         }
 
-        static string Find(char[][] board, Func<char, bool> fits)
+        static string Find(char[][] board, Predicate<char> fits)
         {
             for (int i = 0; i < board.Length; i++)
             {
-                int j = Array.FindIndex(board[i], cell => fits(cell));
+                int j = Array.FindIndex(board[i], fits);
                 if (j >= 0)
                 {
                     return i + " " + j;
@@ -57,10 +57,10 @@ namespace Battle_Field.Tests
             return Find(board, IsMine);
         }
 
-        // a and b are the row and column distances from the mine.
+        // a and b are the row and column distances, at most 2, from the mine.
         static bool InPattern(int strength, int a, int b)
         {
-            bool inside = strength switch
+            return strength switch
             {
                 1 => a == b && a <= 1,
                 2 => a <= 1 && b <= 1,
@@ -68,7 +68,6 @@ namespace Battle_Field.Tests
                 4 => a + b <= 3,
                 _ => true
             };
-            return inside && a <= 2 && b <= 2;
         }
 
         // Plays one game, answering each prompt with a move chosen from the board last printed, and checks
