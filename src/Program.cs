@@ -53,7 +53,13 @@ namespace Battle_Field
         }
         static void Play(int[,] matrica)
         {
-        	bool exists = true;
+        	// The game starts only if some cell holds a positive strength; a small board can get no mine.
+        	bool exists = false;
+            foreach (int cell in matrica)
+            {
+                if (cell > 0)
+                    exists = true;
+            }
             int count = 0;
         	while (exists)
         	{

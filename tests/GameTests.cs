@@ -154,6 +154,8 @@ namespace Battle_Field.Tests
         {
             Game game = Play(10, AnyMine);
             Assert.EndsWith($"Game over. Detonated mines: {game.Answers.Length - 1}\n", game.Answers[^1]);
+            // A 1x1 board gets no mine, so the game is over at once, with no prompt.
+            Play(1, AnyMine);
         }
 
         [Fact]
