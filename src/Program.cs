@@ -7,9 +7,13 @@ namespace Battle_Field
         static void Main(string[] args)
         {
         	Console.Write("Welcome to \"Battle Field\" game.\nEnter battle field size: n = ");
-            // A non-numeric size makes int.Parse throw; a size of zero or less gives an empty
-            // board, and Print would then build a string with a negative length.
+            // A non-numeric size makes int.Parse throw; a size of zero or less is asked for again.
             int n = int.Parse(Console.ReadLine());
+            while (n <= 0)
+            {
+                Console.Write("Enter battle field size: n = ");
+                n = int.Parse(Console.ReadLine());
+            }
             genarator(n);
         }
         static void genarator(int n)
