@@ -14,9 +14,9 @@ namespace Battle_Field
                 Console.Write("Enter battle field size: n = ");
                 n = int.Parse(Console.ReadLine());
             }
-            genarator(n);
+            generator(n);
         }
-        static void genarator(int n)
+        static void generator(int n)
         {
         	Random rn = new Random();
             
