@@ -23,12 +23,12 @@ namespace Battle_Field
             
             // The mine count is 15 to 29 percent of the cells, rounded down; for n = 10 and a roll
             // of 20 that is 100*20/100 = 20 mines.
-            int min = n*n*rn.Next(15, 30)/100;
+            int mines = n*n*rn.Next(15, 30)/100;
            
             int[,] matrica = new int[n,n];
             // The loop only counts down when it fills an empty cell, so every mine lands on its
             // own cell and the count is exact.
-            while (min > 0)
+            while (mines > 0)
             {
                 int row = rn.Next(0, n);
                 int col = rn.Next(0,n);
@@ -37,7 +37,7 @@ namespace Battle_Field
                     // Next(1, 6) has an exclusive upper bound, giving strengths 1 to 5, which are
                     // exactly the cases BOOM handles.
                     matrica[row,col] = rn.Next(1,6);
-                    min--;
+                    mines--;
                 }
             }
             
